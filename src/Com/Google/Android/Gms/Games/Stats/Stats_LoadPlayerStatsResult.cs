@@ -1,0 +1,11 @@
+using Com.Google.Android.Gms.Common.Api;
+
+namespace Com.Google.Android.Gms.Games.Stats {
+
+    /// <summary>
+    /// Adds the loaded player stats to the Status that every Result has.
+    /// </summary>
+    public interface Stats_LoadPlayerStatsResult : Result {
+        PlayerStats getPlayerStats();
+    }
+}
