@@ -34,7 +34,7 @@ public static class Player
 	public static void Run (string command)
 	{
 		string[] words = command.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries);
-		string name = words.Length > 1 ? words[1] : null;
+		string name = words.Length > 1 ? string.Join (" ", words.Skip (1)) : null;
 		switch (words.FirstOrDefault ())
 		{
 			case "wait":
@@ -72,7 +72,7 @@ public static class Player
 				}
 				break;
 			case "slide":
-				Find (name).GetComponent<Slider> ().value = float.Parse (words[2]);
+				Find (words[1]).GetComponent<Slider> ().value = float.Parse (words[2]);
 				break;
 			case "toggle":
 				var toggle = Find (name).GetComponent<Toggle> ();

@@ -40,44 +40,31 @@ namespace UnityEngine.UI
 		public UnityEvent onClick = new UnityEvent ();
 	}
 
-	/// <summary>A new value raises onValueChanged.</summary>
-	public class Slider : Behaviour
+	/// <summary>A control whose new value raises onValueChanged.</summary>
+	public class ValueControl<T> : Behaviour
 	{
-		float current;
-		public UnityEvent<float> onValueChanged = new UnityEvent<float> ();
+		protected T current;
+		public UnityEvent<T> onValueChanged = new UnityEvent<T> ();
 
-		public float value
+		protected void Set (T value)
 		{
-			get => current;
-			set
+			if (!Equals (current, value))
 			{
-				if (current != value)
-				{
-					current = value;
-					onValueChanged.Invoke (value);
-				}
+				current = value;
+				onValueChanged.Invoke (value);
 			}
 		}
 	}
 
-	/// <summary>A new value raises onValueChanged.</summary>
-	public class Toggle : Behaviour
+	public class Slider : ValueControl<float>
 	{
-		bool on = true;
-		public UnityEvent<bool> onValueChanged = new UnityEvent<bool> ();
+		public float value { get => current; set => Set (value); }
+	}
 
-		public bool isOn
-		{
-			get => on;
-			set
-			{
-				if (on != value)
-				{
-					on = value;
-					onValueChanged.Invoke (value);
-				}
-			}
-		}
+	public class Toggle : ValueControl<bool>
+	{
+		public Toggle () => current = true;
+		public bool isOn { get => current; set => Set (value); }
 	}
 }
 
