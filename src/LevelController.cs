@@ -32,6 +32,8 @@ public class LevelController : MonoBehaviour
 		levelNumber = PlayerPrefs.GetInt("level", 1);
 		step = PlayerPrefsX.GetBool("step", false);
 		level = gameObject.AddComponent<LevelGrid>();
+		ButtonEvents.ButtonDown += ArrowDown;
+		ButtonEvents.ButtonUp += ArrowUp;
 
 		// The level's block: "level N SECONDS", its 8 rows from y = 0, then spawn and bad lines.
 		string[] lines = (Resources.Load("levels") as TextAsset).text.Split('\n');
@@ -58,8 +60,6 @@ public class LevelController : MonoBehaviour
 		}
 		level.InitialiseBoard();
 		level.LevelStart(seconds);
-		ButtonEvents.ButtonDown += ArrowDown;
-		ButtonEvents.ButtonUp += ArrowUp;
 	}
 
 	void Update()
