@@ -2,7 +2,6 @@
 // the editor's Play button would, and takes one typed command a line until the input ends or the
 // game quits. Preferences are loaded from playerprefs.txt at start and saved to it at the end.
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -38,7 +37,7 @@ public static class Player
 		switch (words.FirstOrDefault ())
 		{
 			case "wait":
-				Engine.Run (float.Parse (name, CultureInfo.InvariantCulture));
+				Engine.Run (float.Parse (name));
 				return;
 			case "key":
 				Input.anyKey = true;
