@@ -38,7 +38,11 @@ public class LevelGrid : MonoBehaviour
         Movements.Add(MoveDirection.Down, new MoveValue(0, -1, 0));
         Movements.Add(MoveDirection.Left, new MoveValue(-1, 0, 90));
         Movements.Add(MoveDirection.Right, new MoveValue(1, 0, 270));
+    }
 
+    // Unity allows no Resources.Load in a MonoBehaviour constructor, so the prefabs load here.
+    void Awake()
+    {
         GameObjects.Add(CubeType.Red, Resources.Load("CubeRed") as GameObject);
         GameObjects.Add(CubeType.Green, Resources.Load("CubeGreen") as GameObject);
         GameObjects.Add(CubeType.Blue, Resources.Load("CubeBlue") as GameObject);
@@ -264,7 +268,7 @@ public class LevelGrid : MonoBehaviour
                 else
                 {
                     instancesMatrix[xz, yz] =
-                        Instantiate(GameObjects[cube], new Vector3(xz, 0.63f, yz), new Quaternion(0, 0, 0, 0)) as
+                        Instantiate(GameObjects[cube], new Vector3(xz, 0.63f, yz), Quaternion.identity) as
                             GameObject;
                     Destroy(Instantiate(Resources.Load("teleport") as GameObject, new Vector3(xz, 0.63f, yz),
                         Quaternion.Euler(-90, 0, 0)), 2);
@@ -446,7 +450,7 @@ public class LevelGrid : MonoBehaviour
                                 {
                                     instancesMatrix[spawnList[(int)pos].x, spawnList[(int)pos].y] =
                                Instantiate(GameObjects[spawnList[(int)pos].type], new Vector3(spawnList[(int)pos].x, 0.63f, spawnList[(int)pos].y),
-                                   new Quaternion(0, 0, 0, 0)) as GameObject;
+                                   Quaternion.identity) as GameObject;
                                     Destroy(Instantiate(Resources.Load("thunder") as GameObject, new Vector3(spawnList[(int)pos].x, 0.63f, spawnList[(int)pos].y),
                                                                Quaternion.Euler(-90, 0, 0)), 2); AudioSource.PlayClipAtPoint(Resources.Load("thunderSound") as AudioClip, Vector3.zero, 0.75f);
                                 }

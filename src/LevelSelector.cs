@@ -17,9 +17,9 @@ public class LevelSelector : MonoBehaviour {
 	public GameObject part2;
 
 	void Start () {
-                    // The story part 2 area is shown only when the saved Vector2 under key "21"
-                    // has x equal to 1.
-                    if (PlayerPrefsX.GetVector2("21", new Vector2(0,0)).x == 1)
+                    // The story part 2 area is shown only once level 21 is unlocked: the saved
+                    // Vector2 under key "21" has y equal to 1.
+                    if (PlayerPrefsX.GetVector2("21", new Vector2(0,0)).y == 1)
                 {
                     part2.SetActive(true);
                 }
@@ -86,9 +86,7 @@ public class LevelSelector : MonoBehaviour {
 
             swiped = true;
             x -= Input.GetTouch(0).deltaPosition.x * xSpeed * Time.deltaTime / 10;
-            // Vertical drag is scaled by xSpeed squared and doubled compared with horizontal, so
-            // it moves much faster.
-            z -= Input.GetTouch(0).deltaPosition.y * xSpeed * xSpeed * Time.deltaTime / 5;
+            z -= Input.GetTouch(0).deltaPosition.y * xSpeed * Time.deltaTime / 10;
             // The map can be scrolled further back only after "wholeMap" is set.
             if (PlayerPrefs.GetInt("wholeMap", 0) == 0)
             {

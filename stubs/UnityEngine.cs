@@ -174,8 +174,11 @@ namespace UnityEngine
 
 	public static class Resources
 	{
+		/// <summary>As in Unity, a MonoBehaviour's constructor or field initialisers may not load.</summary>
 		public static Object Load (string path) =>
-			Engine.assets.TryGetValue (path, out Object asset) ? asset : Engine.assets[path] = Engine.Asset (new GameObject (path));
+			new System.Diagnostics.StackTrace ().GetFrames ().Any (f => f.GetMethod () is ConstructorInfo c && c.DeclaringType.IsSubclassOf (typeof (MonoBehaviour)))
+				? throw new InvalidOperationException ("Load is not allowed to be called from a MonoBehaviour constructor: call it in Awake or Start")
+				: Engine.assets.TryGetValue (path, out Object asset) ? asset : Engine.assets[path] = Engine.Asset (new GameObject (path));
 	}
 
 	public static class Application

@@ -26,6 +26,7 @@ public class MapTests
 			PlayerPrefsX.SetIntArray ("levelScores", new[] { 60, 1000 });
 			PlayerPrefsX.SetVector2 ("2", new Vector2 (2, 1));
 			PlayerPrefsX.SetVector2 ("3", new Vector2 (0, 1));
+			PlayerPrefsX.SetVector2 ("21", new Vector2 (3, 1));
 		});
 		PlayGamesPlatform.Activate ().localUser.Authenticate (success => { });
 		string output = Play.Output (() => Engine.Run (0.1f));
@@ -37,6 +38,7 @@ public class MapTests
 		Assert.False (Shown ("2", 1, 2));
 		Assert.False (Play.Get<Button> ("4").enabled);
 		Assert.True (Shown ("4", 2));
+		Assert.NotNull (GameObject.Find ("Part2"));
 		Assert.Contains ("ACHIEVEMENT_ID_STARS_20 100", output);
 		Assert.Contains ("ACHIEVEMENT_ID_SCORE_1000 100", output);
 		Assert.DoesNotContain ("ACHIEVEMENT_ID_STARS_60", output);
@@ -94,5 +96,12 @@ public class MapTests
 		Vector3 camera = Camera.main.transform.position;
 		Assert.Equal (10, camera.x);
 		Assert.Equal (1.5f, camera.z);
+
+		Map ();
+		Player.Run ("touch 0 0");
+		camera = Camera.main.transform.position;
+		Player.Run ("touch 10 10");
+		Vector3 moved = camera - Camera.main.transform.position;
+		Assert.Equal (moved.x, moved.z, 3);
 	}
 }
