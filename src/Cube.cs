@@ -43,7 +43,7 @@ public class Cube : MonoBehaviour {
 	    transform.rotation = Quaternion.Euler (0, 90*Random.Range(0,3), 0);
 	}
 	if (Type == CubeType.Player) {
-	    LevelController.zzz = transform.GetChild (1).GetComponent<ParticleSystem>();
+	    LevelController.playerParticles = transform.GetChild (1).GetComponent<ParticleSystem>();
 	}
     }
 

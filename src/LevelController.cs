@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class LevelController : MonoBehaviour
 {
 	public static LevelGrid level;
-	public static ParticleSystem zzz;
+	public static ParticleSystem playerParticles;
 	/// <summary>The level file's letters, in CubeType order.</summary>
 	public const string Letters = "RGBYCMOx-.o@P";
 
