@@ -62,9 +62,7 @@ public class Cube : MonoBehaviour {
 	    // Rotation runs at speed 3, so it completes about a third of a second after rotateTime.
 	    float fracComplete = (Time.time - rotateTime) * speed;
 	    
-	    Quaternion newRot =  new Quaternion();
-	    newRot = Quaternion.Lerp(oldRotation, newRotation, fracComplete);
-	    transform.rotation = newRot;
+	    transform.rotation = Quaternion.Lerp(oldRotation, newRotation, fracComplete);
 
 	    // Rounded yaw is compared because the lerped quaternion may not match the target exactly;
 	    // moveTime is set here so movement starts only after turning ends.
@@ -176,11 +174,11 @@ public class Cube : MonoBehaviour {
     }
 
     /// <summary>
-    /// Asks this cell to accept a mover of type WhowAreYou in direction dir; returns whether it
+    /// Asks this cell to accept a mover of type moverType in direction dir; returns whether it
     /// moved or accepted, and sets warning for blocked portal entries or moves onto badMoveList
     /// cells.
     /// </summary>
-    public bool Move(MoveDirection dir, CubeType WhowAreYou, out bool warning)
+    public bool Move(MoveDirection dir, CubeType moverType, out bool warning)
     {
         warning = false;
 
@@ -202,14 +200,14 @@ public class Cube : MonoBehaviour {
 		return true;
 
             case CubeType.Portal:
-		if (WhowAreYou != CubeType.Broken) {
-			if (WhowAreYou != CubeType.Player) {
+		if (moverType != CubeType.Broken) {
+			if (moverType != CubeType.Player) {
 				// A non-player piece may enter a portal only when it is the last of its type on
 				// the board; otherwise it is blocked with a warning.
 				int count = 0;
-				GameObject[] rerek = GameObject.FindGameObjectsWithTag("BoardPiece");
-				foreach(GameObject tret in rerek) {
-					if (tret.GetComponent<Cube> ().Type == WhowAreYou) {
+				GameObject[] pieces = GameObject.FindGameObjectsWithTag("BoardPiece");
+				foreach(GameObject piece in pieces) {
+					if (piece.GetComponent<Cube> ().Type == moverType) {
 						count ++;
 					}
 				}
@@ -244,7 +242,7 @@ public class Cube : MonoBehaviour {
 
 		// A pushed piece meeting the same type merges instead of moving: score rises and this cell
 		// empties.
-		if (Type == WhowAreYou && Type != CubeType.Broken && Type != CubeType.Player) {
+		if (Type == moverType && Type != CubeType.Broken && Type != CubeType.Player) {
 		    destroy = true;
 		    LevelController.level.Scores [Type]++;
 		    LevelController.level.SetEmpty (i, j);
@@ -256,7 +254,7 @@ public class Cube : MonoBehaviour {
 		nextObjectType = obj.GetComponent<Cube>().Type;
 
                 //Смотрим дальше 
-                if (WhowAreYou == CubeType.Player && obj.GetComponent<Cube>().Move(dir, Type, out warning))
+                if (moverType == CubeType.Player && obj.GetComponent<Cube>().Move(dir, Type, out warning))
                 {
                     //В зависимости от реакции передвигаем объект и обновляем игровую карту
                     fall = LevelController.level.UpdateMyPosition(i, j, nextI, nextJ);
