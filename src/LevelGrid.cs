@@ -18,7 +18,6 @@ public class LevelGrid : MonoBehaviour
         this.y = y;
         LevelEnd = false;
         Win = false;
-        Win = false;
         cubeDown = false;
         enableUndo = true;
         undoPossible = false;
@@ -195,15 +194,12 @@ public class LevelGrid : MonoBehaviour
                 {
                     // Random.Range with ints excludes the upper bound, so only 0, 90 or 180 degree
                     // turns are used.
-                    var go = Instantiate(Resources.Load("terrain") as GameObject, new Vector3(xz, 0, yz),
+                    Instantiate(Resources.Load("terrain") as GameObject, new Vector3(xz, 0, yz),
                         Quaternion.Euler(270, 0, 90 * Random.Range(0, 3)));
                 }
                 else if (matrix[xz, yz] == CubeType.Portal)
                 {
-                    Quaternion MyNewRotation;
-                    MyNewRotation = new Quaternion();
-                    MyNewRotation.eulerAngles = new Vector3(-90, 0, 0);
-                    var go = Instantiate(Resources.Load("portalVortex") as GameObject, new Vector3(xz, 0, yz), MyNewRotation);
+                    Instantiate(Resources.Load("portalVortex") as GameObject, new Vector3(xz, 0, yz), Quaternion.Euler(-90, 0, 0));
                 }
 
             }
@@ -268,8 +264,7 @@ public class LevelGrid : MonoBehaviour
                 else
                 {
                     instancesMatrix[xz, yz] =
-                        Instantiate(GameObjects[cube], new Vector3(xz, 0.63f, yz), Quaternion.identity) as
-                            GameObject;
+                        Instantiate(GameObjects[cube], new Vector3(xz, 0.63f, yz), Quaternion.identity);
                     Destroy(Instantiate(Resources.Load("teleport") as GameObject, new Vector3(xz, 0.63f, yz),
                         Quaternion.Euler(-90, 0, 0)), 2);
                 }
@@ -278,7 +273,7 @@ public class LevelGrid : MonoBehaviour
                 if (cube == CubeType.Portal)
                 {
                     Player = Instantiate(GameObjects[CubeType.Player], new Vector3(xz, 0.65f, yz),
-                        Quaternion.Euler(0, 0, 0)) as GameObject;
+                        Quaternion.identity);
                     Destroy(
                    Instantiate(Resources.Load("teleport") as GameObject, new Vector3(xz, 0.65f, yz),
                                         Quaternion.Euler(-90, 0, 0)),2);
@@ -442,16 +437,15 @@ public class LevelGrid : MonoBehaviour
                             if (spawnList.Count > 0 && SpawnTimer > 0 && SpawnTimer > LevelTimer)
                             {
                                 SpawnTimer = LevelTimer - spawnTime;
-                                // Range with integer bounds returns 0 to Count-1, stored as float
-                                // and cast back for indexing.
-                                float pos = Random.Range(0, spawnList.Count);
-                                var xy = instancesMatrix[spawnList[(int)pos].x, spawnList[(int)pos].y];
+                                // Range with integer bounds returns 0 to Count-1.
+                                int pos = Random.Range(0, spawnList.Count);
+                                var xy = instancesMatrix[spawnList[pos].x, spawnList[pos].y];
                                 if (xy.GetComponent<Cube>().Type == CubeType.Empty && pos != spawnList.Count)
                                 {
-                                    instancesMatrix[spawnList[(int)pos].x, spawnList[(int)pos].y] =
-                               Instantiate(GameObjects[spawnList[(int)pos].type], new Vector3(spawnList[(int)pos].x, 0.63f, spawnList[(int)pos].y),
-                                   Quaternion.identity) as GameObject;
-                                    Destroy(Instantiate(Resources.Load("thunder") as GameObject, new Vector3(spawnList[(int)pos].x, 0.63f, spawnList[(int)pos].y),
+                                    instancesMatrix[spawnList[pos].x, spawnList[pos].y] =
+                               Instantiate(GameObjects[spawnList[pos].type], new Vector3(spawnList[pos].x, 0.63f, spawnList[pos].y),
+                                   Quaternion.identity);
+                                    Destroy(Instantiate(Resources.Load("thunder") as GameObject, new Vector3(spawnList[pos].x, 0.63f, spawnList[pos].y),
                                                                Quaternion.Euler(-90, 0, 0)), 2); AudioSource.PlayClipAtPoint(Resources.Load("thunderSound") as AudioClip, Vector3.zero, 0.75f);
                                 }
                                 else
