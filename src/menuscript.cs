@@ -205,7 +205,7 @@ public class menuscript : MonoBehaviour
 		mainMenu.GetComponent<Animator>().SetBool("hide", true);
 		// Credits become a child placed 1.5 units along this object's local z, with no extra
 		// rotation.
-		GameObject cred = (GameObject)Instantiate(credits, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject cred = Instantiate(credits, Vector3.zero, Quaternion.identity);
 		cred.transform.parent = transform;
 		cred.transform.localPosition = new Vector3(0, 0, 1.5f);
 		cred.transform.localRotation = Quaternion.identity;

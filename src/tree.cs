@@ -39,7 +39,7 @@ public class tree : MonoBehaviour {
 			if (!doneOnce)
 			{
 				doneOnce = true;
-				GameObject spark = (GameObject)Instantiate(Resources.Load("growth") as GameObject, new Vector3(transform.position.x + 0.5f, transform.position.y, transform.position.z), Quaternion.Euler(0, 0, 0));
+				GameObject spark = Instantiate(Resources.Load("growth") as GameObject, new Vector3(transform.position.x + 0.5f, transform.position.y, transform.position.z), Quaternion.identity);
 				spark.transform.parent = transform.parent;
 				AudioSource.PlayClipAtPoint(Resources.Load("pan-pipe") as AudioClip, Camera.main.transform.position, 0.5f);
 				Destroy(spark, 2.0f);
