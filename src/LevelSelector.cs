@@ -10,7 +10,7 @@ public class LevelSelector : MonoBehaviour {
     int[] levelStars;
     int[] levelScores;
     Vector3 latestLevel;
-    float xSpeed = 10.0f;
+    float dragSpeed = 10.0f;
     float x;
     float z;
     bool swiped = false;
@@ -85,8 +85,8 @@ public class LevelSelector : MonoBehaviour {
             z = transform.position.z;
 
             swiped = true;
-            x -= Input.GetTouch(0).deltaPosition.x * xSpeed * Time.deltaTime / 10;
-            z -= Input.GetTouch(0).deltaPosition.y * xSpeed * Time.deltaTime / 10;
+            x -= Input.GetTouch(0).deltaPosition.x * dragSpeed * Time.deltaTime / 10;
+            z -= Input.GetTouch(0).deltaPosition.y * dragSpeed * Time.deltaTime / 10;
             // The map can be scrolled further back only after "wholeMap" is set.
             if (PlayerPrefs.GetInt("wholeMap", 0) == 0)
             {
